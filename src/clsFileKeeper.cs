@@ -42,16 +42,18 @@ namespace TimeLapseHDX_Player
                     return false;
                 }
 
-                // Searches only the top folder, not subfolders. Frames play in the order of this
-                // array.
-                files = Directory.GetFiles(pathtofiles, "*.JPG");
-                if (files.Length == 0)
+                // Searches only the top folder, not subfolders. GetFiles promises no order, so the
+                // array is sorted: frames play in name order.
+                string[] found = Directory.GetFiles(pathtofiles, "*.JPG");
+                Array.Sort(found);
+                if (found.Length == 0)
                 {
                     MessageBox.Show(null, "Couldn't locate any image files in selected directory.", "Warning",
                                      MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
 
+                files = found;
                 return true;
             }
             catch (Exception e)

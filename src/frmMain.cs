@@ -13,12 +13,17 @@ namespace TimeLapseHDX_Player
 		public static frmMain m_frmMain;
 		public IntPtr picHandle;
 		private System.Windows.Forms.PictureBox picMain;
+		private System.Windows.Forms.MenuStrip mnuMain;
+		private System.Windows.Forms.ToolStripMenuItem mnuOpen;
 
 		#region My Implementation
 		private void InitializeComponent()
 		{
 			this.picMain = new System.Windows.Forms.PictureBox();
+			this.mnuMain = new System.Windows.Forms.MenuStrip();
+			this.mnuOpen = new System.Windows.Forms.ToolStripMenuItem();
 			((System.ComponentModel.ISupportInitialize)(this.picMain)).BeginInit();
+			this.mnuMain.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// picMain
@@ -29,6 +34,23 @@ namespace TimeLapseHDX_Player
 			this.picMain.Size = new System.Drawing.Size(800, 600);
 			this.picMain.TabIndex = 0;
 			this.picMain.TabStop = false;
+			this.picMain.Resize += new System.EventHandler(this.picMain_Resize);
+			// 
+			// mnuMain
+			// 
+			this.mnuMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.mnuOpen});
+			this.mnuMain.Location = new System.Drawing.Point(0, 0);
+			this.mnuMain.Name = "mnuMain";
+			this.mnuMain.Size = new System.Drawing.Size(800, 24);
+			this.mnuMain.TabIndex = 1;
+			// 
+			// mnuOpen
+			// 
+			this.mnuOpen.Name = "mnuOpen";
+			this.mnuOpen.Size = new System.Drawing.Size(48, 20);
+			this.mnuOpen.Text = "&Open";
+			this.mnuOpen.Click += new System.EventHandler(this.mnuOpen_Click);
 			// 
 			// frmMain
 			// 
@@ -36,12 +58,17 @@ namespace TimeLapseHDX_Player
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(800, 600);
 			this.Controls.Add(this.picMain);
+			this.Controls.Add(this.mnuMain);
+			this.MainMenuStrip = this.mnuMain;
 			this.Name = "frmMain";
 			this.Text = "Player";
 			this.Load += new System.EventHandler(this.frmMain_Load);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
 			((System.ComponentModel.ISupportInitialize)(this.picMain)).EndInit();
+			this.mnuMain.ResumeLayout(false);
+			this.mnuMain.PerformLayout();
 			this.ResumeLayout(false);
+			this.PerformLayout();
 
 		}
 
@@ -77,6 +104,44 @@ namespace TimeLapseHDX_Player
 			clsEngine.GetChildInstance().InitEngine(picHandle);
 			frmControls.GetChildInstance().SetButtonsStatus();
 			frmControls.GetChildInstance().Show();
+		}
+
+		private void mnuOpen_Click(object sender, System.EventArgs e)
+		{
+			if (!clsFileKeeper.BrowseForImages())
+			{
+				return;
+			}
+			clsEngine.GetChildInstance().CurrentFrame = 0;
+			ResetView();
+			frmControls.GetChildInstance().SetButtonsStatus();
+			frmControls.GetChildInstance().Show();
+		}
+
+		private void picMain_Resize(object sender, System.EventArgs e)
+		{
+			// The engine is up once Load has handed it the picture handle.
+			if (picHandle == IntPtr.Zero)
+			{
+				return;
+			}
+			ResetView();
+		}
+
+		/// <summary>
+		/// Sets the engine's view up for the picture area's size and draws the current frame when
+		/// a folder is open.
+		/// </summary>
+		private void ResetView()
+		{
+			clsEngine engine = clsEngine.GetChildInstance();
+			engine.ResetDevice();
+			engine.ResetTexture(picMain.Width, picMain.Height);
+			engine.InitVertexBuffer(picMain.Width, picMain.Height);
+			if (clsFileKeeper.files != null)
+			{
+				engine.RenderFrame(engine.CurrentFrame);
+			}
 		}
 
 		private void frmMain_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)

@@ -28,4 +28,25 @@ public class StartTests
 			main.Close();
 		}
 	}
+
+	[Fact]
+	public void ResizeSetsTheViewUpForTheNewSizeAndRedraws()
+	{
+		frmMain main = new frmMain();
+		main.Show();
+		clsFileKeeper.files = new[] { "frame.JPG" };
+		try
+		{
+			PictureBox pic = main.Controls.OfType<PictureBox>().Single();
+			string output = EngineOutput.Capture(() => main.ClientSize = new System.Drawing.Size(640, 480));
+			string size = pic.Width + " " + pic.Height;
+			Assert.Contains("hdx_ResetDevice\nhdx_ResetTexture " + size + "\nhdx_InitVertexBuffer " + size +
+				"\nhdx_RenderFrame frame.JPG 2\n", output);
+		}
+		finally
+		{
+			clsFileKeeper.files = null;
+			main.Close();
+		}
+	}
 }
