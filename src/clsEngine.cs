@@ -150,14 +150,10 @@ namespace TimeLapseHDX_Player
             {
                 if (bPlaying)
                 {
-                    // CurrentFrame names the next frame to draw. With 10 files, after index 9 it
-                    // becomes 10 and wraps to 0 on the next tick, so playback loops.
-                    if (CurrentFrame == clsFileKeeper.files.Length)
-                    {
-                        CurrentFrame = 0;
-                    }
-                    hdx_RenderFrame(clsFileKeeper.files[CurrentFrame].ToCharArray(), scale_num);
-                    CurrentFrame++;
+                    // CurrentFrame names the frame on screen: each tick advances it, wrapping from
+                    // the last index to 0 so that playback loops, and then draws it.
+                    CurrentFrame = (CurrentFrame + 1) % clsFileKeeper.files.Length;
+                    RenderFrame(CurrentFrame);
                 }
                 Thread.Sleep(sleep);
             }
@@ -165,8 +161,9 @@ namespace TimeLapseHDX_Player
 
         public void RenderFrame(int pos)
         {
-            // pos must be a valid index into files.
-            hdx_RenderFrame(clsFileKeeper.files[pos].ToCharArray(), scale_num);
+            // pos must be a valid index into files. The engine reads a C string, so the name is
+            // passed with its terminating NUL.
+            hdx_RenderFrame((clsFileKeeper.files[pos] + "\0").ToCharArray(), scale_num);
         }
     }
 }
