@@ -31,6 +31,7 @@ namespace TimeLapseHDX_Player
                 }
                 else
                 {
+                    dlg.Dispose();
                     return false;
                 }
 
